@@ -1,0 +1,80 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+
+
+namespace PCVMon
+{
+    public class GProcesses
+    {
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern IntPtr GetForegroundWindow();
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern Int32 GetWindowThreadProcessId(int hWnd, out int lpdwProcessId);
+       
+
+        private static int GetWindowProcessID(int hwnd)
+        {
+            int iProc = 1;
+            GetWindowThreadProcessId(hwnd, out iProc);
+            return ( iProc );
+        }
+
+        public static void GetCurrentProcessDetails(ref string sPath, ref string sExe,ref string sDesc)
+        {
+            Process cprocess;
+            int iPID;
+            
+            // get process of the current foreground window
+            IntPtr hWnd = GetForegroundWindow();
+
+            // get info
+            iPID = GetWindowProcessID((int)hWnd.ToInt32());
+            cprocess = Process.GetProcessById( iPID );
+            sPath = cprocess.MainModule.FileName;
+            sExe = sPath.Substring(sPath.LastIndexOf("\\") + 1);
+            System.Diagnostics.FileVersionInfo  myFileVersionInfo;
+            myFileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(sPath);
+            sDesc = myFileVersionInfo.FileDescription;
+        }
+
+        public static bool IsExecutableRunning(string sExe)
+        {
+            Process[] processes = Process.GetProcesses();
+            foreach ( Process p in processes )
+            {
+                try
+                {
+                    if (p.MainModule.ModuleName.ToUpper() == sExe.ToUpper())
+                    {
+                        return (true);
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return (false);
+        }
+
+        public static bool StopExecutable(string sExe)
+        {
+            Process[] processes = Process.GetProcesses();
+            foreach (Process p in processes)
+            {
+                try
+                {
+                    if (p.MainModule.ModuleName.ToUpper() == sExe.ToUpper())
+                    {
+                        p.Kill();
+                        return true;
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return (false);
+        }
+    }
+}
