@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections;
 using System.Windows.Forms;
 using System.Security.Cryptography;
+using PCVMon;
 
 
 namespace PCVice

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
@@ -52,7 +53,24 @@ namespace PCVice
 		{
 			Process[] p = System.Diagnostics.Process.GetProcessesByName(name);
 			if (p.Length > 0) return true;
-			else return false;
+			//Mono names another managed process after mono itself: look for its assembly in the command line
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				foreach(Process proc in System.Diagnostics.Process.GetProcesses())
+				{
+					try
+					{
+						foreach(string sArg in File.ReadAllText("/proc/" + proc.Id + "/cmdline").Split('\0'))
+						{
+							if (Path.GetFileName(sArg) == name + ".exe") return true;
+						}
+					}
+					catch
+					{
+					}
+				}
+			}
+			return false;
 		}
 		public static bool IsExecutableRunning(string sExe)
 		{

@@ -1,4 +1,5 @@
 using PCVice;
+using PCVMon;
 using System;
 using System.Collections;
 using System.Diagnostics;
@@ -515,12 +516,14 @@ namespace PCVice
 			this.restoreToolStripMenuItem.Name = "restoreToolStripMenuItem";
 			this.restoreToolStripMenuItem.Size = new System.Drawing.Size(113, 22);
 			this.restoreToolStripMenuItem.Text = "Restore";
+			this.restoreToolStripMenuItem.Click += new System.EventHandler(this.restoreToolStripMenuItem_Click);
 			// 
 			// quitExeLToolStripMenuItem
 			// 
 			this.quitExeLToolStripMenuItem.Name = "quitExeLToolStripMenuItem";
 			this.quitExeLToolStripMenuItem.Size = new System.Drawing.Size(113, 22);
 			this.quitExeLToolStripMenuItem.Text = "Exit";
+			this.quitExeLToolStripMenuItem.Click += new System.EventHandler(this.quitExeLToolStripMenuItem_Click);
 			// 
 			// lblMonitorStatus
 			// 
@@ -750,10 +753,30 @@ namespace PCVice
 
 		private void frmMain_Resize(object sender, System.EventArgs e)
 		{
+			//minimised: hide in the tray
+			if(this.WindowState == FormWindowState.Minimized)
+			{
+				this.Hide();
+				niTrayIcon.Visible = true;
+			}
 		}
 
 		private void niTrayIcon_DoubleClick(object sender, System.EventArgs e)
 		{
+			//restore from the tray
+			this.WindowState = FormWindowState.Normal;
+			this.Show();
+			niTrayIcon.Visible = false;
+		}
+
+		private void restoreToolStripMenuItem_Click(object sender, System.EventArgs e)
+		{
+			niTrayIcon_DoubleClick(sender, e);
+		}
+
+		private void quitExeLToolStripMenuItem_Click(object sender, System.EventArgs e)
+		{
+			Application.Exit();
 		}
 
 		private void tutorialToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -1222,7 +1245,7 @@ namespace PCVice
 		{
 			// The monitor is started from the startup folder. CheckIfMonitoring later finds it by
 			// the process name "PCVMon".
-			string sFile = Application.StartupPath + "\\PCVMon.exe";
+			string sFile = Path.Combine(Application.StartupPath, "PCVMon.exe");
 			Process pProcess = Process.Start(sFile);
 		}
 
@@ -1247,7 +1270,7 @@ namespace PCVice
 			string sFilename = Assembly.GetExecutingAssembly().Location;
 			// This strips the file name to leave the assembly's directory, so the monitor
 			// executable is expected next to this program.
-			sFilename = sFilename.Substring(0, sFilename.LastIndexOf("\\"));
+			sFilename = Path.GetDirectoryName(sFilename);
 			sFilename += "\\PCVMon.exe";
 			AutoStarter.SetAutoStart(sFilename);
 		}
