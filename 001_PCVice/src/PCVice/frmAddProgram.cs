@@ -70,7 +70,7 @@ namespace PCVice
 			base.FormBorderStyle = FormBorderStyle.FixedDialog;
 			base.MaximizeBox = false;
 			base.Name = "frmAddProgram";
-			base.StartPosition = FormStartPosition.CenterParent;
+			base.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "Add Program";
 			base.ResumeLayout(false);
 		}

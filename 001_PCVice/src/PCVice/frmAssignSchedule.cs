@@ -147,7 +147,7 @@ namespace PCVice
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
 			base.Name = "frmAssignSchedule";
-			base.StartPosition = FormStartPosition.CenterParent;
+			base.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "Schedules";
 			base.Load += new EventHandler(this.frmAssignSchedule_Load);
 			base.ResumeLayout(false);

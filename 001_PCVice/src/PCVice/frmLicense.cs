@@ -40,7 +40,7 @@ namespace PCVice
 			this.lblInfo.Location = new Point(12, 9);
 			this.lblInfo.Name = "lblInfo";
 			this.lblInfo.Size = new Size(380, 60);
-			this.lblInfo.Text = "This copy of PCVice is not licensed. An unlicensed copy monitors at most two programs with two schedules.\n\nEnter your licence code, purchase a licence, or continue unlicensed.";
+			this.lblInfo.Text = "This copy of PCVice is not licensed. An unlicensed copy monitors at most two programs with two schedules.\n\nEnter your licence code, purchase a licence, or go on unlicensed.";
 			this.lblThis.Location = new Point(12, 84);
 			this.lblThis.Name = "lblThis";
 			this.lblThis.Size = new Size(90, 20);

@@ -35,7 +35,7 @@ namespace PCVice
 			this.chkAutoStart.Name = "chkAutoStart";
 			this.chkAutoStart.Size = new Size(300, 24);
 			this.chkAutoStart.TabIndex = 0;
-			this.chkAutoStart.Text = "Start monitoring automatically when Windows starts";
+			this.chkAutoStart.Text = "Start monitoring when Windows starts";
 			this.chkAutoStart.UseVisualStyleBackColor = true;
 			this.cmdOk.Location = new Point(156, 48);
 			this.cmdOk.Name = "cmdOk";
@@ -61,7 +61,7 @@ namespace PCVice
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
 			base.Name = "frmMonitoringOptions";
-			base.StartPosition = FormStartPosition.CenterParent;
+			base.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "Monitoring Options";
 			base.Load += new EventHandler(this.frmMonitoringOptions_Load);
 			base.ResumeLayout(false);

@@ -95,7 +95,7 @@ namespace PCVice
 			this.cmdRemove.Name = "cmdRemove";
 			this.cmdRemove.Size = new Size(106, 25);
 			this.cmdRemove.TabIndex = 6;
-			this.cmdRemove.Text = "Remove Schedule";
+			this.cmdRemove.Text = "Remove";
 			this.cmdRemove.UseVisualStyleBackColor = true;
 			this.cmdRemove.Click += new EventHandler(this.cmdRemove_Click);
 			this.cmdOk.Location = new Point(312, 262);
@@ -133,7 +133,7 @@ namespace PCVice
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
 			base.Name = "frmProgramDetails";
-			base.StartPosition = FormStartPosition.CenterParent;
+			base.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "Program Details";
 			base.Load += new EventHandler(this.frmProgramDetails_Load);
 			base.ResumeLayout(false);
