@@ -44,7 +44,7 @@ namespace PCVice.Tests
         {
             Ui.Run(() =>
             {
-                SaveLink("Prevent", "00:00", "23:59", "Prevent Every Day from 00:00 to 23:59");
+                SaveLink("Prevent", "00:00", "23:59:59", "Prevent Every Day from 00:00 to 23:59:59");
                 Assert.True(TickEndsTarget());
             });
         }
@@ -57,13 +57,13 @@ namespace PCVice.Tests
                 string sToday = DateTime.Now.DayOfWeek.ToString();
                 string sOtherDay = DateTime.Now.AddDays(1).DayOfWeek.ToString();
 
-                SaveLink("Allow", "00:00", "23:59", "Allow " + sToday + " from 00:00 to 23:59");
+                SaveLink("Allow", "00:00", "23:59:59", "Allow " + sToday + " from 00:00 to 23:59");
                 Assert.False(TickEndsTarget());
 
                 SaveLink("Allow", "00:00", "00:00", "Allow Every Day from 00:00 to 00:00");
                 Assert.True(TickEndsTarget());
 
-                SaveLink("Allow", "00:00", "23:59", "Allow " + sOtherDay + " from 00:00 to 23:59");
+                SaveLink("Allow", "00:00", "23:59:59", "Allow " + sOtherDay + " from 00:00 to 23:59");
                 Assert.True(TickEndsTarget());
             });
         }
@@ -74,7 +74,7 @@ namespace PCVice.Tests
             Ui.Run(() =>
             {
                 string sOtherDay = DateTime.Now.AddDays(1).DayOfWeek.ToString();
-                SaveLink("Prevent", "00:00", "23:59", "Prevent " + sOtherDay + " from 00:00 to 23:59");
+                SaveLink("Prevent", "00:00", "23:59:59", "Prevent " + sOtherDay + " from 00:00 to 23:59");
                 Assert.False(TickEndsTarget());
             });
         }
@@ -115,7 +115,7 @@ namespace PCVice.Tests
             foreach (string sFile in Directory.GetFiles(Path.GetDirectoryName(typeof(Monitor).Assembly.Location)))
                 File.Copy(sFile, Path.Combine(sFolder, Path.GetFileName(sFile)));
             File.WriteAllText(Path.Combine(sFolder, "programschedules.dat"),
-                GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\nPrevent\n00:00\n23:59\n" + TARGET_PATH + "\nPrevent Every Day from 00:00 to 23:59\n");
+                GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\nPrevent\n00:00\n23:59:59\n" + TARGET_PATH + "\nPrevent Every Day from 00:00 to 23:59\n");
 
             Process pTarget = Ui.StartTarget();
             Process pMonitor = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(sFolder, "PCVMon.exe") + "\"") { UseShellExecute = false });
