@@ -1,10 +1,7 @@
 extern alias PCVMonExe;
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using System.Windows.Forms;
 using Xunit;
 using Monitor = PCVMonExe::PCVMon.frmMain;
 
@@ -17,26 +14,11 @@ namespace PCVice.Tests
     {
         const string TARGET_PATH = "C:\\Tools\\pcvtarget";
 
-        /// <summary>Writes one link as GlobalFunctions writes programschedules.dat.</summary>
+        /// <summary>Writes programschedules.dat, as PCVice writes it, with this one link.</summary>
         static void SaveLink(string sAccess, string sFrom, string sTo, string sScheduleString)
         {
-            Type pType = typeof(GlobalFunctions).Assembly.GetType("PCVMon.GProgramSchedules");
-            ArrayList m_Links = new ArrayList();
-            m_Links.Add(Activator.CreateInstance(pType, sAccess, sFrom, sTo, TARGET_PATH, sScheduleString));
-            GlobalFunctions.SaveProgramSchedules(m_Links);
-        }
-
-        /// <summary>True when one tick of the monitor ends a running pcvtarget.</summary>
-        static bool TickEndsTarget()
-        {
-            Process pTarget = Ui.StartTarget();
-            Monitor pMonitor = new Monitor();
-            Ui.Call(pMonitor, "timer1_Tick", null, EventArgs.Empty);
-            bool bEnded = pTarget.WaitForExit(1000);
-            if (!bEnded)
-                pTarget.Kill();
-            pMonitor.Dispose();
-            return bEnded;
+            File.Delete(Ui.Dat("programschedules.dat"));
+            Ui.Save("ProgramSchedules", "GProgramSchedules", sAccess, sFrom, sTo, TARGET_PATH, sScheduleString);
         }
 
         [Fact]
@@ -45,7 +27,7 @@ namespace PCVice.Tests
             Ui.Run(() =>
             {
                 SaveLink("Prevent", "00:00", "23:59:59", "Prevent Every Day from 00:00 to 23:59:59");
-                Assert.True(TickEndsTarget());
+                Assert.True(Ui.TickEndsTarget());
             });
         }
 
@@ -58,13 +40,13 @@ namespace PCVice.Tests
                 string sOtherDay = DateTime.Now.AddDays(1).DayOfWeek.ToString();
 
                 SaveLink("Allow", "00:00", "23:59:59", "Allow " + sToday + " from 00:00 to 23:59");
-                Assert.False(TickEndsTarget());
+                Assert.False(Ui.TickEndsTarget());
 
                 SaveLink("Allow", "00:00", "00:00", "Allow Every Day from 00:00 to 00:00");
-                Assert.True(TickEndsTarget());
+                Assert.True(Ui.TickEndsTarget());
 
                 SaveLink("Allow", "00:00", "23:59:59", "Allow " + sOtherDay + " from 00:00 to 23:59");
-                Assert.True(TickEndsTarget());
+                Assert.True(Ui.TickEndsTarget());
             });
         }
 
@@ -75,7 +57,7 @@ namespace PCVice.Tests
             {
                 string sOtherDay = DateTime.Now.AddDays(1).DayOfWeek.ToString();
                 SaveLink("Prevent", "00:00", "23:59:59", "Prevent " + sOtherDay + " from 00:00 to 23:59");
-                Assert.False(TickEndsTarget());
+                Assert.False(Ui.TickEndsTarget());
             });
         }
 

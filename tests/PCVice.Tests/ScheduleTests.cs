@@ -1,9 +1,6 @@
-extern alias PCVMonExe;
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 using Xunit;
-using Monitor = PCVMonExe::PCVMon.frmMain;
 
 namespace PCVice.Tests
 {
@@ -46,10 +43,7 @@ namespace PCVice.Tests
                 Ui.On<frmProgramDetails>(f => Ui.Click(f, "cmdOk"));
                 Ui.Click(pMain, "tbEditProgram");
 
-                Process pTarget = Ui.StartTarget();
-                Monitor pMonitor = new Monitor();
-                Ui.Call(pMonitor, "timer1_Tick", null, EventArgs.Empty);
-                Assert.True(pTarget.WaitForExit(2000));
+                Assert.True(Ui.TickEndsTarget());
             });
         }
 

@@ -1,3 +1,4 @@
+extern alias PCVMonExe;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -172,6 +173,19 @@ namespace PCVice.Tests
                 File.Delete(Dat(sName));
         }
 
+        /// <summary>True when one tick of PCVMon's frmMain ends a running pcvtarget.</summary>
+        public static bool TickEndsTarget()
+        {
+            Process pTarget = StartTarget();
+            PCVMonExe::PCVMon.frmMain pMonitor = new PCVMonExe::PCVMon.frmMain();
+            Call(pMonitor, "timer1_Tick", null, EventArgs.Empty);
+            bool bEnded = pTarget.WaitForExit(1000);
+            if (!bEnded)
+                pTarget.Kill();
+            pMonitor.Dispose();
+            return bEnded;
+        }
+
         /// <summary>
         /// Runs a copy of /bin/sleep named pcvtarget: PCVMon ends every process of the name it watches.
         /// </summary>
@@ -181,7 +195,6 @@ namespace PCVice.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
             if (!File.Exists(sTarget))
                 File.Copy("/bin/sleep", sTarget);
-            Process.Start("chmod", "+x " + sTarget).WaitForExit();
             return Process.Start(new ProcessStartInfo(sTarget, "60") { UseShellExecute = false });
         }
     }
