@@ -231,7 +231,7 @@ namespace PCVMon
                         // it is between the scheduled ones?
                         if ((dtn.TimeOfDay >= dtFrom.TimeOfDay) && (dtn.TimeOfDay <= dtTo.TimeOfDay))
                         {
-                            while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOf("\\") + 1)) == true) ;
+                            while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOfAny(new char[] { '\\', '/' }) + 1)) == true) ;
                         }
                     }
                 }
@@ -243,7 +243,7 @@ namespace PCVMon
                     if ((ps.ScheduleString.Contains(dtn.DayOfWeek.ToString()) == false) && (ps.ScheduleString.Contains("Every Day") == false))
                     {
                         // not allowed at all today
-                        while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOf("\\") + 1)) == true) ;
+                        while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOfAny(new char[] { '\\', '/' }) + 1)) == true) ;
                     }
                     else
                     {
@@ -253,7 +253,7 @@ namespace PCVMon
                             // if not between allowable stop it
                             if ((dtn.TimeOfDay <= dtFrom.TimeOfDay) || (dtn.TimeOfDay >= dtTo.TimeOfDay))
                             {
-                                while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOf("\\") + 1)) == true) 
+                                while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOfAny(new char[] { '\\', '/' }) + 1)) == true) 
                                 {
                                     niTrayIcon.BalloonTipTitle = "Access Restricted";
                                     niTrayIcon.BalloonTipText = "Access to that application has been restricted.";

@@ -15,10 +15,10 @@ namespace PCVice.Tests
         const string TARGET_PATH = "C:\\Tools\\pcvtarget";
 
         /// <summary>Writes programschedules.dat, as PCVice writes it, with this one link.</summary>
-        static void SaveLink(string sAccess, string sFrom, string sTo, string sScheduleString)
+        static void SaveLink(string sAccess, string sFrom, string sTo, string sScheduleString, string sPath = TARGET_PATH)
         {
             File.Delete(Ui.Dat("programschedules.dat"));
-            Ui.Save("ProgramSchedules", "GProgramSchedules", sAccess, sFrom, sTo, TARGET_PATH, sScheduleString);
+            Ui.Save("ProgramSchedules", "GProgramSchedules", sAccess, sFrom, sTo, sPath, sScheduleString);
         }
 
         [Fact]
@@ -26,7 +26,8 @@ namespace PCVice.Tests
         {
             Ui.Run(() =>
             {
-                SaveLink("Prevent", "00:00", "23:59:59", "Prevent Every Day from 00:00 to 23:59:59");
+                // named as Browse names it here, by a path with "/"
+                SaveLink("Prevent", "00:00", "23:59:59", "Prevent Every Day from 00:00 to 23:59:59", "/tmp/apps/pcvtarget");
                 Assert.True(Ui.TickEndsTarget());
             });
         }

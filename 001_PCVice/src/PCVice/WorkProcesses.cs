@@ -26,7 +26,7 @@ namespace PCVice
 			Int32 hwnd = 0;
 			hwnd = GetForegroundWindow();
 			sPath = System.Diagnostics.Process.GetProcessById(GetWindowProcessID(hwnd)).MainModule.FileName;
-			sExe = sPath.Substring(sPath.LastIndexOf("\\") + 1);
+			sExe = sPath.Substring(sPath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 			FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(sPath);
 			sDesc = fvi.FileDescription;
 		}

@@ -1033,7 +1033,7 @@ namespace PCVice
 				{
 					sPath = pFileDialog.FileName;
 					//get executable name
-					sExe = sPath.Substring(sPath.LastIndexOf("\\")+1);
+					sExe = sPath.Substring(sPath.LastIndexOfAny(new char[] { '\\', '/' })+1);
 					//capture program name
 					FileVersionInfo pFileInfo = FileVersionInfo.GetVersionInfo(sPath);
 					// The display name comes from the file's version resource description.
