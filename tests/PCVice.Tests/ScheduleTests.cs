@@ -82,6 +82,45 @@ namespace PCVice.Tests
         }
 
         [Fact]
+        public void ScheduleChangedOrDeletedFromProgramDetailsIsWhatItsOkSaves()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Save("Programs", "GPrograms", "Eyes", "", "eyes", "C:\\Games\\eyes");
+                Ui.Save("Schedules", "GSchedules", "Allow", "Saturday", "00:00", "23:59", "Allow Saturday from 00:00 to 23:59");
+                Ui.Save("ProgramSchedules", "GProgramSchedules", "Allow", "00:00", "23:59", "C:\\Games\\eyes", "Allow Saturday from 00:00 to 23:59");
+                frmMain pMain = Ui.StartMain("pw");
+                Ui.Get<ListView>(pMain, "lstPrograms").Items[0].Selected = true;
+
+                Ui.On<frmProgramDetails>(f => Ui.Click(f, "cmdAssign"));
+                Ui.On<frmAssignSchedule>(f =>
+                {
+                    Ui.Get<ListBox>(f, "lstSchedules").SelectedIndex = 0;
+                    Schedule(f, "Allow", true, "08:00", "17:00", "cmdChange");
+                    Ui.Click(f, "cmdClose");
+                });
+                Ui.On<frmProgramDetails>(f => Ui.Click(f, "cmdOk"));
+                Ui.Click(pMain, "tbEditProgram");
+
+                object pLink = Assert.Single(Ui.Load("ProgramSchedules"));
+                Assert.Equal("Allow Every Day from 08:00 to 17:00", Ui.Field(pLink, "ScheduleString"));
+                Assert.Equal(new TimeSpan(8, 0, 0), DateTime.Parse(Ui.Field(pLink, "From")).TimeOfDay);
+
+                Ui.Get<ListView>(pMain, "lstPrograms").Items[0].Selected = true;
+                Ui.On<frmProgramDetails>(f => Ui.Click(f, "cmdAssign"));
+                Ui.On<frmAssignSchedule>(f =>
+                {
+                    Ui.Get<ListBox>(f, "lstSchedules").SelectedIndex = 0;
+                    Ui.Click(f, "cmdDelete");
+                    Ui.Click(f, "cmdClose");
+                });
+                Ui.On<frmProgramDetails>(f => Ui.Click(f, "cmdOk"));
+                Ui.Click(pMain, "tbEditProgram");
+                Assert.Empty(Ui.Load("ProgramSchedules"));
+            });
+        }
+
+        [Fact]
         public void ScheduleWithoutDaysAndTheUnlicensedThirdScheduleAreRefused()
         {
             Ui.Run(() =>

@@ -250,10 +250,12 @@ namespace PCVice
 			if(ReadFields(pSchedule) == false)
 				return;
 
-			//the programs linked to the old schedule take the new one
+			//the programs linked to the old schedule take the new one, the open Program Details' links too
 			ArrayList m_ProgramScheduleArray = new ArrayList();
 			GlobalFunctions.LoadProgramSchedules(ref m_ProgramScheduleArray);
-			foreach(GProgramSchedules pProgramSchedule in m_ProgramScheduleArray)
+			ArrayList m_AllLinkArray = new ArrayList(m_ProgramScheduleArray);
+			m_AllLinkArray.AddRange(m_LinkArray);
+			foreach(GProgramSchedules pProgramSchedule in m_AllLinkArray)
 			{
 				if(pProgramSchedule.ScheduleString == sOldScheduleString)
 				{
@@ -287,6 +289,11 @@ namespace PCVice
 			{
 				if(((GProgramSchedules)m_ProgramScheduleArray[i]).ScheduleString == pSchedule.ScheduleString)
 					m_ProgramScheduleArray.RemoveAt(i);
+			}
+			for(int i = m_LinkArray.Count - 1; i >= 0; i--)
+			{
+				if(((GProgramSchedules)m_LinkArray[i]).ScheduleString == pSchedule.ScheduleString)
+					m_LinkArray.RemoveAt(i);
 			}
 			m_ScheduleArray.Remove(pSchedule);
 
@@ -327,5 +334,7 @@ namespace PCVice
 		private ArrayList m_ScheduleArray = new ArrayList();
 		public bool bThis = false;
 		internal GSchedules pSchedule = null;
+		//the links that an open Program Details holds, kept in step with Change and Delete
+		internal ArrayList m_LinkArray = new ArrayList();
 	}
 }

@@ -168,13 +168,14 @@ namespace PCVice
 		{
 			frmAssignSchedule pAssign = new frmAssignSchedule();
 			pAssign.bThis = this.bThis;
+			pAssign.m_LinkArray = this.m_LinkArray;
 
 			if(pAssign.ShowDialog() == DialogResult.OK)
 			{
 				GSchedules pSchedule = pAssign.pSchedule;
 				m_LinkArray.Add(new GProgramSchedules(pSchedule.Access, pSchedule.From, pSchedule.To, sLinkPath, pSchedule.ScheduleString));
-				UpdateScheduleList();
 			}
+			UpdateScheduleList();
 		}
 
 		private void cmdRemove_Click(object sender, EventArgs e)
