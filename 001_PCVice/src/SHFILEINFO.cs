@@ -8,7 +8,7 @@ using System.Windows.Forms;
 public struct SHFILEINFO
 {
     public IntPtr hIcon;
-    public IntPtr iIcon;
+    public int iIcon;
     public uint dwAttributes;
 
     [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]

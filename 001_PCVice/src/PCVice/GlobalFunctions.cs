@@ -14,130 +14,130 @@ namespace PCVice
 		{
 			string fileName = Application.StartupPath + "\\programschedules.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read);
-			StreamReader streamReader = new StreamReader(OpenFile);
-			m_ProgramSchedules.Clear();
-
-			while (!streamReader.EndOfStream)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read))
+			using (StreamReader streamReader = new StreamReader(OpenFile))
 			{
-				string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-				if (sTmp.Contains("[$*BEGIN*$]"))
+				m_ProgramSchedules.Clear();
+
+				while (!streamReader.EndOfStream)
 				{
-					GProgramSchedules m = new GProgramSchedules();
-					m.Access = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.From = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.To = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.Path = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.ScheduleString = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m_ProgramSchedules.Add(m);
+					string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+					if (sTmp.Contains("[$*BEGIN*$]"))
+					{
+						GProgramSchedules m = new GProgramSchedules();
+						m.Access = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.From = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.To = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.Path = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.ScheduleString = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m_ProgramSchedules.Add(m);
+					}
 				}
 			}
-			streamReader.Close();
-			OpenFile.Close();
 		}
 		public static void SaveProgramSchedules(ArrayList m_ProgramSchedules)
 		{
 			string fileName = Application.StartupPath + "\\programschedules.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-			StreamWriter streamWriter = new StreamWriter(OpenFile);
-			foreach (GProgramSchedules m in m_ProgramSchedules)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+			using (StreamWriter streamWriter = new StreamWriter(OpenFile))
 			{
-				streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Access) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.From) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.To) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Path) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.ScheduleString) + "\n");
+				foreach (GProgramSchedules m in m_ProgramSchedules)
+				{
+					streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Access) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.From) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.To) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Path) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.ScheduleString) + "\n");
+				}
 			}
-			streamWriter.Close();
-			OpenFile.Close();
 		}
 
 		public static void LoadPrograms(ref  ArrayList m_Programs)
 		{
 			string fileName = Application.StartupPath + "\\programs.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read);
-			StreamReader streamReader = new StreamReader(OpenFile);
-			m_Programs.Clear();
-
-			while (!streamReader.EndOfStream)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read))
+			using (StreamReader streamReader = new StreamReader(OpenFile))
 			{
-				string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-				if (sTmp.Contains("[$*BEGIN*$]"))
+				m_Programs.Clear();
+
+				while (!streamReader.EndOfStream)
 				{
-					GPrograms m = new GPrograms();
-					m.Name = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.Notes = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.Executable = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.Path = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m_Programs.Add(m);
+					string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+					if (sTmp.Contains("[$*BEGIN*$]"))
+					{
+						GPrograms m = new GPrograms();
+						m.Name = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.Notes = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.Executable = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.Path = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m_Programs.Add(m);
+					}
 				}
 			}
-			streamReader.Close();
-			OpenFile.Close();
 		}
 		public static void SavePrograms(ArrayList m_Programs)
 		{
 			string fileName = Application.StartupPath + "\\programs.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-			StreamWriter streamWriter = new StreamWriter(OpenFile);
-			foreach (GPrograms m in m_Programs)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+			using (StreamWriter streamWriter = new StreamWriter(OpenFile))
 			{
-				streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Name) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Notes) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Executable) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Path) + "\n");
+				foreach (GPrograms m in m_Programs)
+				{
+					streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Name) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Notes) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Executable) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Path) + "\n");
+				}
 			}
-			streamWriter.Close();
-			OpenFile.Close();
 		}
 
 		public static void LoadSchedules(ref  ArrayList m_Schedules)
 		{
 			string fileName = Application.StartupPath + "\\schedules.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read);
-			StreamReader streamReader = new StreamReader(OpenFile);
-			m_Schedules.Clear();
-
-			while (!streamReader.EndOfStream)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read))
+			using (StreamReader streamReader = new StreamReader(OpenFile))
 			{
-				string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-				if (sTmp.Contains("[$*BEGIN*$]"))
+				m_Schedules.Clear();
+
+				while (!streamReader.EndOfStream)
 				{
-					GSchedules m = new GSchedules();
-					m.Access = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.Days = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.From = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.To = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m.ScheduleString = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
-					m_Schedules.Add(m);
+					string sTmp = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+					if (sTmp.Contains("[$*BEGIN*$]"))
+					{
+						GSchedules m = new GSchedules();
+						m.Access = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.Days = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.From = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.To = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m.ScheduleString = GlobalFunctions.RemoveRandomString(streamReader.ReadLine());
+						m_Schedules.Add(m);
+					}
 				}
 			}
-			streamReader.Close();
-			OpenFile.Close();
 		}
 		public static void SaveSchedules(ArrayList m_Schedules)
 		{
 			string fileName = Application.StartupPath + "\\schedules.dat";
 
-			FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-			StreamWriter streamWriter = new StreamWriter(OpenFile);
-			foreach (GSchedules m in m_Schedules)
+			using (FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+			using (StreamWriter streamWriter = new StreamWriter(OpenFile))
 			{
-				streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Access) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Days) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.From) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.To) + "\n");
-				streamWriter.Write(GlobalFunctions.ReturnRandomString(m.ScheduleString) + "\n");
+				foreach (GSchedules m in m_Schedules)
+				{
+					streamWriter.Write(GlobalFunctions.ReturnRandomString("[$*BEGIN*$]") + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Access) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.Days) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.From) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.To) + "\n");
+					streamWriter.Write(GlobalFunctions.ReturnRandomString(m.ScheduleString) + "\n");
+				}
 			}
-			streamWriter.Close();
-			OpenFile.Close();
 		}
 
 

@@ -726,6 +726,7 @@ namespace PCVice
 			if(ValidateUser(false) == false)
 			{
 				Application.Exit();
+				return;
 			}
 
 			myAssembly = Assembly.GetExecutingAssembly();
