@@ -121,15 +121,17 @@ namespace PCVMon
         {
             // display password prompt form
             LoadConfiguration(ref sPassword);
-            frmPassword f = new frmPassword();
-            f.sIncomingPassword = sPassword;
-            if (f.ShowDialog() == DialogResult.OK)
+            using (frmPassword f = new frmPassword())
             {
-                return (true);
-            }
-            else
-            {
-                return (false);
+                f.sIncomingPassword = sPassword;
+                if (f.ShowDialog() == DialogResult.OK)
+                {
+                    return (true);
+                }
+                else
+                {
+                    return (false);
+                }
             }
         }
 
@@ -228,8 +230,9 @@ namespace PCVMon
                     // prevent : is it now part of the schedule?                    
                     if ( (ps.ScheduleString.Contains(dtn.DayOfWeek.ToString())) || (ps.ScheduleString.Contains("Every Day")) )
                     {
-                        // it is between the scheduled ones?
-                        if ((dtn.TimeOfDay >= dtFrom.TimeOfDay) && (dtn.TimeOfDay <= dtTo.TimeOfDay))
+                        // it is between the scheduled ones? (one that ends before it starts runs past midnight)
+                        if ((dtFrom.TimeOfDay <= dtTo.TimeOfDay) ? ((dtn.TimeOfDay >= dtFrom.TimeOfDay) && (dtn.TimeOfDay <= dtTo.TimeOfDay))
+                                                                 : ((dtn.TimeOfDay >= dtFrom.TimeOfDay) || (dtn.TimeOfDay <= dtTo.TimeOfDay)))
                         {
                             while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOfAny(new char[] { '\\', '/' }) + 1)) == true) ;
                         }
@@ -250,8 +253,9 @@ namespace PCVMon
                         // now on a scheduled day?
                         if ((ps.ScheduleString.Contains(dtn.DayOfWeek.ToString())) || (ps.ScheduleString.Contains("Every Day")))
                         {
-                            // if not between allowable stop it
-                            if ((dtn.TimeOfDay <= dtFrom.TimeOfDay) || (dtn.TimeOfDay >= dtTo.TimeOfDay))
+                            // if not between allowable stop it (one that ends before it starts runs past midnight)
+                            if ((dtFrom.TimeOfDay <= dtTo.TimeOfDay) ? ((dtn.TimeOfDay <= dtFrom.TimeOfDay) || (dtn.TimeOfDay >= dtTo.TimeOfDay))
+                                                                     : ((dtn.TimeOfDay <= dtFrom.TimeOfDay) && (dtn.TimeOfDay >= dtTo.TimeOfDay)))
                             {
                                 while (GProcesses.StopExecutable(ps.Path.Substring(ps.Path.LastIndexOfAny(new char[] { '\\', '/' }) + 1)) == true) 
                                 {

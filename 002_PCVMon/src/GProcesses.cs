@@ -30,8 +30,17 @@ namespace PCVMon
 
             // get info
             iPID = GetWindowProcessID((int)hWnd.ToInt32());
-            cprocess = Process.GetProcessById( iPID );
-            sPath = cprocess.MainModule.FileName;
+            try
+            {
+                cprocess = Process.GetProcessById( iPID );
+                sPath = cprocess.MainModule.FileName;
+            }
+            catch
+            {
+                // no window in front, or its process can't be read
+                sPath = sExe = sDesc = "";
+                return;
+            }
             sExe = sPath.Substring(sPath.LastIndexOf("\\") + 1);
             System.Diagnostics.FileVersionInfo  myFileVersionInfo;
             myFileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(sPath);
@@ -53,6 +62,10 @@ namespace PCVMon
                 catch
                 {
                 }
+                finally
+                {
+                    p.Dispose();
+                }
             }
             return (false);
         }
@@ -72,6 +85,10 @@ namespace PCVMon
                 }
                 catch
                 {
+                }
+                finally
+                {
+                    p.Dispose();
                 }
             }
             return (false);

@@ -21,6 +21,12 @@ namespace PCVice.Tests
             Ui.Save("ProgramSchedules", "GProgramSchedules", sAccess, sFrom, sTo, sPath, sScheduleString);
         }
 
+        /// <summary>The time of day iMinutes from now, as a schedule holds it.</summary>
+        static string Clock(int iMinutes)
+        {
+            return DateTime.Now.AddMinutes(iMinutes).ToString("HH:mm:ss");
+        }
+
         [Fact]
         public void PreventScheduleInForceEndsTheProgram()
         {
@@ -28,6 +34,10 @@ namespace PCVice.Tests
             {
                 // named as Browse names it here, by a path with "/"
                 SaveLink("Prevent", "00:00", "23:59:59", "Prevent Every Day from 00:00 to 23:59:59", "/tmp/apps/pcvtarget");
+                Assert.True(Ui.TickEndsTarget());
+
+                // one that ends before it starts runs past midnight: from a minute ago to two minutes ago holds now
+                SaveLink("Prevent", Clock(-1), Clock(-2), "Prevent Every Day from " + Clock(-1) + " to " + Clock(-2));
                 Assert.True(Ui.TickEndsTarget());
             });
         }
@@ -48,6 +58,9 @@ namespace PCVice.Tests
 
                 SaveLink("Allow", "00:00", "23:59:59", "Allow " + sOtherDay + " from 00:00 to 23:59");
                 Assert.True(Ui.TickEndsTarget());
+
+                SaveLink("Allow", Clock(-1), Clock(-2), "Allow Every Day from " + Clock(-1) + " to " + Clock(-2));
+                Assert.False(Ui.TickEndsTarget());
             });
         }
 
