@@ -52,7 +52,7 @@ namespace PCVice
 		private System.Windows.Forms.NotifyIcon niTrayIcon;
 		private System.Windows.Forms.ContextMenuStrip msTrayIconMenu;
 		private System.Windows.Forms.ToolStripMenuItem restoreToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem quitExeLToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem quitToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
 		private System.Windows.Forms.ToolStripButton tbChangePassword;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator8;
@@ -137,7 +137,7 @@ namespace PCVice
 			this.niTrayIcon = new System.Windows.Forms.NotifyIcon(this.components);
 			this.msTrayIconMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.restoreToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.quitExeLToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.quitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.lblMonitorStatus = new System.Windows.Forms.Label();
 			this.msMonitoring = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mnuMonitoringOn = new System.Windows.Forms.ToolStripMenuItem();
@@ -265,7 +265,7 @@ namespace PCVice
 			this.tbManageSchedules.Size = new System.Drawing.Size(44, 44);
 			this.tbManageSchedules.Text = "toolStripButton1";
 			this.tbManageSchedules.ToolTipText = "Manage Schedules - Allows you to create or update access schedules.";
-			this.tbManageSchedules.Click += new System.EventHandler(this.toolManageSchedules_Click);
+			this.tbManageSchedules.Click += new System.EventHandler(this.tbManageSchedules_Click);
 			// 
 			// tbAbout
 			// 
@@ -506,7 +506,7 @@ namespace PCVice
 			// 
 			this.msTrayIconMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.restoreToolStripMenuItem,
-            this.quitExeLToolStripMenuItem});
+            this.quitToolStripMenuItem});
 			this.msTrayIconMenu.Name = "msTrayIconMenu";
 			this.msTrayIconMenu.Size = new System.Drawing.Size(114, 48);
 			this.msTrayIconMenu.Text = "PCVice Options";
@@ -518,12 +518,12 @@ namespace PCVice
 			this.restoreToolStripMenuItem.Text = "Restore";
 			this.restoreToolStripMenuItem.Click += new System.EventHandler(this.restoreToolStripMenuItem_Click);
 			// 
-			// quitExeLToolStripMenuItem
+			// quitToolStripMenuItem
 			// 
-			this.quitExeLToolStripMenuItem.Name = "quitExeLToolStripMenuItem";
-			this.quitExeLToolStripMenuItem.Size = new System.Drawing.Size(113, 22);
-			this.quitExeLToolStripMenuItem.Text = "Exit";
-			this.quitExeLToolStripMenuItem.Click += new System.EventHandler(this.quitExeLToolStripMenuItem_Click);
+			this.quitToolStripMenuItem.Name = "quitToolStripMenuItem";
+			this.quitToolStripMenuItem.Size = new System.Drawing.Size(113, 22);
+			this.quitToolStripMenuItem.Text = "Exit";
+			this.quitToolStripMenuItem.Click += new System.EventHandler(this.quitToolStripMenuItem_Click);
 			// 
 			// lblMonitorStatus
 			// 
@@ -775,7 +775,7 @@ namespace PCVice
 			niTrayIcon_DoubleClick(sender, e);
 		}
 
-		private void quitExeLToolStripMenuItem_Click(object sender, System.EventArgs e)
+		private void quitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			Application.Exit();
 		}
@@ -879,7 +879,7 @@ namespace PCVice
 			ProgramDetails();
 		}
 
-		private void toolManageSchedules_Click(object sender, System.EventArgs e)
+		private void tbManageSchedules_Click(object sender, System.EventArgs e)
 		{
 			ManageSchedules();
 		}
@@ -910,23 +910,23 @@ namespace PCVice
 		private void UpdateProgramList()
 		{
 			int iCount=0;
-			Color doColor = Color.FromArgb(240, 240, 240);
+			Color shadeColor = Color.FromArgb(240, 240, 240);
 
 			lstPrograms.Items.Clear();
 
 			foreach(GPrograms pProgram in m_ProgramArray)
 			{
-				ListViewItem lviFileName = new ListViewItem(
+				ListViewItem lviProgram = new ListViewItem(
 					new String[]{pProgram.Name, pProgram.Notes, pProgram.Executable, pProgram.Path});
 
 				// iCount++ is read before it is incremented, so rows 1, 3, 5 and so on
 				// (zero-based) get the shaded background.
 				if(iCount++%2==1)
-					lviFileName.BackColor = doColor;
+					lviProgram.BackColor = shadeColor;
 			
 				// Inserting at Items.Count appends, which keeps the list in the same order as
 				// m_ProgramArray.
-				lstPrograms.Items.Insert(lstPrograms.Items.Count, lviFileName);
+				lstPrograms.Items.Insert(lstPrograms.Items.Count, lviProgram);
 			}
 
 			// Each column is sized to its header text and that width is kept in the column's Tag.
@@ -975,7 +975,7 @@ namespace PCVice
 			pProgramDetails.txtExecutable.Text=lstPrograms.SelectedItems[0].SubItems[2].Text;
 			pProgramDetails.txtPath.Text=lstPrograms.SelectedItems[0].SubItems[3].Text;
 
-			//we would like to know if we need to update the GPrograms and GAssociations structures
+			//we would like to know if we need to update the GPrograms and GProgramSchedules structures
 			pProgramDetails.bCapture = false;
 
 			//Save away the original path incase the user wants to change the path because we need to be able to update associated structures
@@ -1061,7 +1061,7 @@ namespace PCVice
 			pNewProgramDetails.txtExecutable.Text=sExe;
 			pNewProgramDetails.txtPath.Text=sPath;
 
-			//we would like to know if we need to update the GPrograms and GAssociations structures
+			//we would like to know if we need to update the GPrograms and GProgramSchedules structures
 			pNewProgramDetails.bCapture = true;
 
 			// The dialog result is ignored. The lists are reloaded whether the user confirmed or

@@ -128,7 +128,7 @@ namespace PCVice.Tests
                 Assert.Equal(FormWindowState.Normal, pMain.WindowState);
                 Assert.False(niTrayIcon.Visible);
 
-                Ui.Click(pMain, "quitExeLToolStripMenuItem");
+                Ui.Click(pMain, "quitToolStripMenuItem");
                 Assert.True(pMain.IsDisposed);
             });
         }
