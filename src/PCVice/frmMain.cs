@@ -976,7 +976,7 @@ namespace PCVice
 			pProgramDetails.txtPath.Text=lstPrograms.SelectedItems[0].SubItems[3].Text;
 
 			//we would like to know if we need to update the GPrograms and GProgramSchedules structures
-			pProgramDetails.bCapture = false;
+			pProgramDetails.bNewProgram = false;
 
 			//Save away the original path incase the user wants to change the path because we need to be able to update associated structures
 			pProgramDetails.sEditPath = lstPrograms.SelectedItems[0].SubItems[3].Text;
@@ -1062,7 +1062,7 @@ namespace PCVice
 			pNewProgramDetails.txtPath.Text=sPath;
 
 			//we would like to know if we need to update the GPrograms and GProgramSchedules structures
-			pNewProgramDetails.bCapture = true;
+			pNewProgramDetails.bNewProgram = true;
 
 			// The dialog result is ignored. The lists are reloaded whether the user confirmed or
 			// cancelled.

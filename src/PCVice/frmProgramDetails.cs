@@ -143,7 +143,7 @@ namespace PCVice
 		private void frmProgramDetails_Load(object sender, EventArgs e)
 		{
 			//the links are kept by path: the path before editing, or the new program's path
-			sLinkPath = (this.bCapture ? this.txtPath.Text : this.sEditPath);
+			sLinkPath = (this.bNewProgram ? this.txtPath.Text : this.sEditPath);
 
 			ArrayList m_ProgramScheduleArray = new ArrayList();
 			GlobalFunctions.LoadProgramSchedules(ref m_ProgramScheduleArray);
@@ -201,7 +201,7 @@ namespace PCVice
 			ArrayList m_ProgramArray = new ArrayList();
 			GlobalFunctions.LoadPrograms(ref m_ProgramArray);
 
-			if(this.bCapture)
+			if(this.bNewProgram)
 			{
 				m_ProgramArray.Add(new GPrograms(txtProgramName.Text, txtNotes.Text, txtExecutable.Text, txtPath.Text));
 			}
@@ -257,7 +257,7 @@ namespace PCVice
 		private ArrayList m_LinkArray = new ArrayList();
 		private string sLinkPath = "";
 		public bool bThis = false;
-		public bool bCapture = false;
+		public bool bNewProgram = false;
 		public string sEditPath = "";
 	}
 }
