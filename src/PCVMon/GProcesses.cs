@@ -29,7 +29,7 @@ namespace PCVMon
             IntPtr hWnd = GetForegroundWindow();
 
             // get info
-            iPID = GetWindowProcessID((int)hWnd.ToInt32());
+            iPID = GetWindowProcessID(hWnd.ToInt32());
             try
             {
                 cprocess = Process.GetProcessById( iPID );
@@ -42,9 +42,7 @@ namespace PCVMon
                 return;
             }
             sExe = sPath.Substring(sPath.LastIndexOf("\\") + 1);
-            System.Diagnostics.FileVersionInfo  myFileVersionInfo;
-            myFileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(sPath);
-            sDesc = myFileVersionInfo.FileDescription;
+            sDesc = FileVersionInfo.GetVersionInfo(sPath).FileDescription;
         }
 
         public static bool IsExecutableRunning(string sExe)

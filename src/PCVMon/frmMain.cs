@@ -225,7 +225,7 @@ namespace PCVMon
                 DateTime dtFrom = DateTime.Parse(ps.From);
                 DateTime dtTo = DateTime.Parse(ps.To);
 
-                if ((ps.Access == "Prevent"))
+                if (ps.Access == "Prevent")
                 {
                     // prevent : is it now part of the schedule?                    
                     if ( (ps.ScheduleString.Contains(dtn.DayOfWeek.ToString())) || (ps.ScheduleString.Contains("Every Day")) )

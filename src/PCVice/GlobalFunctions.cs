@@ -154,12 +154,11 @@ namespace PCVice
 						"arsdgyu",
 						"gtrioas",
 						"c,s ."};
-			int nText = 0;
-			nText = RandomNumber.Next(10);
+			int nText = RandomNumber.Next(s.Length);
 			String sTmpText = s[nText];
 			for (int i = 0; i < sText.Length; i++)
 			{
-				nText = RandomNumber.Next(10);
+				nText = RandomNumber.Next(s.Length);
 				sTmpText = sTmpText + sText.Substring(i, 1) + s[nText];
 			}
 			return sTmpText;
@@ -210,13 +209,11 @@ namespace PCVice
 		{
 			//Saves the current configuration Which consistes of admin password
 			//encodes and writes it to the configuration dat file
-			string workPath = "";
-			workPath = Application.StartupPath + "\\PCVice.dat";
-			FileStream OpenFile = new FileStream(workPath, FileMode.Create, FileAccess.Write);
+			string fileName = Application.StartupPath + "\\PCVice.dat";
+			FileStream OpenFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
 			StreamWriter streamWriter = new StreamWriter(OpenFile);
 
-			string sData = "";
-			sData = "[$**THAT**$]" + sPassword + "\n";
+			string sData = "[$**THAT**$]" + sPassword + "\n";
 			sData = ReturnRandomString(sData);
 			streamWriter.Write(sData);
 			streamWriter.Close();

@@ -23,8 +23,7 @@ namespace PCVice
 		}
 		public static void GetCurrentProcessDetails(ref string sPath,ref string sExe,ref string sDesc)
 		{
-			Int32 hwnd = 0;
-			hwnd = GetForegroundWindow();
+			Int32 hwnd = GetForegroundWindow();
 			sPath = System.Diagnostics.Process.GetProcessById(GetWindowProcessID(hwnd)).MainModule.FileName;
 			sExe = sPath.Substring(sPath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 			FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(sPath);

@@ -1247,7 +1247,7 @@ namespace PCVice
 			// The monitor is started from the startup folder. CheckIfMonitoring later finds it by
 			// the process name "PCVMon".
 			string sFile = Path.Combine(Application.StartupPath, "PCVMon.exe");
-			Process pProcess = Process.Start(sFile);
+			Process.Start(sFile);
 		}
 
 		/// <summary>
