@@ -18,7 +18,7 @@ namespace PCVice
 
 		protected override void Dispose(bool disposing)
 		{
-			if (!(!disposing || (this.components == null)))
+			if (disposing && (this.components != null))
 			{
 				this.components.Dispose();
 			}
@@ -36,31 +36,31 @@ namespace PCVice
 			this.label1 = new Label();
 			base.SuspendLayout();
 			this.cmdOk.DialogResult = DialogResult.Cancel;
-			this.cmdOk.Location = new Point(0x1ee, 0x137);
+			this.cmdOk.Location = new Point(494, 311);
 			this.cmdOk.Name = "cmdOk";
-			this.cmdOk.Size = new Size(0x40, 0x1d);
+			this.cmdOk.Size = new Size(64, 29);
 			this.cmdOk.TabIndex = 15;
 			this.cmdOk.Text = "Ok";
 			this.cmdOk.UseVisualStyleBackColor = true;
 			this.cmdOk.Click += new EventHandler(this.cmdOk_Click);
-			this.cmdPurchase.Location = new Point(12, 0x137);
+			this.cmdPurchase.Location = new Point(12, 311);
 			this.cmdPurchase.Name = "cmdPurchase";
-			this.cmdPurchase.Size = new Size(0x81, 0x1d);
+			this.cmdPurchase.Size = new Size(129, 29);
 			this.cmdPurchase.TabIndex = 14;
 			this.cmdPurchase.Text = "Purchase";
 			this.cmdPurchase.UseVisualStyleBackColor = true;
 			this.cmdPurchase.Click += new EventHandler(this.cmdPurchase_Click);
 			this.lblDescription.BorderStyle = BorderStyle.Fixed3D;
 			this.lblDescription.Font = new Font("Microsoft Sans Serif", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
-			this.lblDescription.Location = new Point(0x94, 0x91);
+			this.lblDescription.Location = new Point(148, 145);
 			this.lblDescription.Name = "lblDescription";
-			this.lblDescription.Size = new Size(410, 0x9b);
+			this.lblDescription.Size = new Size(410, 155);
 			this.lblDescription.TabIndex = 13;
 			this.lblDescription.Text = resources.GetString("lblDescription.Text");
 			this.lblDescription.TextAlign = ContentAlignment.MiddleRight;
-			this.lblDetails.Location = new Point(0x94, 90);
+			this.lblDetails.Location = new Point(148, 90);
 			this.lblDetails.Name = "lblDetails";
-			this.lblDetails.Size = new Size(410, 0x33);
+			this.lblDetails.Size = new Size(410, 51);
 			this.lblDetails.TabIndex = 10;
 			this.lblDetails.Text = "Details";
 			this.lblDetails.TextAlign = ContentAlignment.MiddleRight;
@@ -68,9 +68,9 @@ namespace PCVice
 			this.lblTitle.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.lblTitle.Image = (Image) resources.GetObject("lblTitle.Image");
 			this.lblTitle.ImageAlign = ContentAlignment.TopRight;
-			this.lblTitle.Location = new Point(0x94, 0x10);
+			this.lblTitle.Location = new Point(148, 16);
 			this.lblTitle.Name = "lblTitle";
-			this.lblTitle.Size = new Size(410, 0x43);
+			this.lblTitle.Size = new Size(410, 67);
 			this.lblTitle.TabIndex = 9;
 			this.lblTitle.Text = "PCVice - Parental Control Vice";
 			this.lblTitle.TextAlign = ContentAlignment.MiddleLeft;
@@ -81,7 +81,7 @@ namespace PCVice
 			this.label1.ImageAlign = ContentAlignment.TopCenter;
 			this.label1.Location = new Point(12, 15);
 			this.label1.Name = "label1";
-			this.label1.Size = new Size(0x81, 0x11d);
+			this.label1.Size = new Size(129, 285);
 			this.label1.TabIndex = 8;
 			this.label1.TextAlign = ContentAlignment.BottomCenter;
 			base.AcceptButton = this.cmdOk;
