@@ -139,6 +139,7 @@ namespace PCVMon
         {
             if (ValidateUser())
             {
+                niTrayIcon.Visible = false;
                 Application.Exit();
             }
         }
@@ -147,6 +148,7 @@ namespace PCVMon
         {
             if (ValidateUser())
             {
+                niTrayIcon.Visible = false;
                 Application.Exit();
             }
         }
@@ -212,6 +214,7 @@ namespace PCVMon
             if (CheckForCloseCall() == true)
             {
                 // close via file
+                niTrayIcon.Visible = false;
                 Application.Exit();
             }
 

@@ -777,6 +777,7 @@ namespace PCVice
 
 		private void quitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
+			niTrayIcon.Visible = false;
 			Application.Exit();
 		}
 

@@ -93,6 +93,7 @@ namespace PCVice.Tests
                 Ui.On<PCVMonExe::PCVice.frmPassword>(f => { Ui.Type(f, "txtPassword", "secret"); Ui.Click(f, "cmdOk"); });
                 Ui.Click(pMonitor, "exitToolStripMenuItem");
                 Assert.True(pMonitor.IsDisposed);
+                Assert.False(Ui.Get<System.Windows.Forms.NotifyIcon>(pMonitor, "niTrayIcon").Visible);
                 Assert.Equal(new[] { "PCVice Password" }, Ui.Seen);
             });
         }
